@@ -6,13 +6,28 @@ using UnityEngine;
 /// </summary>
 public class ActorAttack1State : ActorState
 {
-    int actionType = 0;
+    protected int actionType = ActorEntity.SHOOT_STAND;
 
     float init_time;
 
     protected string animName = AnimationString.Enemy_Attack;
 
     public override void InitState(ActorEntity actor)
+    {
+        SetAnimName(actor);
+        actor.SetShootActionType(actionType);
+        actor.PlayAnimation(animName, WrapMode.Once);
+        // Navigation is turned off so the actor holds still while shooting.
+        actor.SetNavObjectEnable(false);
+        actor.GetObject().transform.LookAt(ShootMgr.Instance.player_stop_obj.transform.position);//朝向
+        Shoot(actor);
+        init_time = Time.time;
+    }
+
+    /// <summary>
+    /// The state is shared by every actor, so the clip is picked for the actor at hand.
+    /// </summary>
+    protected virtual void SetAnimName(ActorEntity actor)
     {
         if (actor.GetGunType() == 0)
         {
@@ -22,17 +37,11 @@ public class ActorAttack1State : ActorState
         {
             animName = AnimationString.Enemy_Attack_Gun2;
         }
-        actor.SetShootActionType(0);
-        actor.PlayAnimation(animName, WrapMode.Once);
-        // Navigation is turned off so the actor holds still while shooting.
-        actor.SetNavObjectEnable(false);
-        actor.GetObject().transform.LookAt(ShootMgr.Instance.player_stop_obj.transform.position);//朝向
-        Shoot(actor);
-        init_time = Time.time;
     }
 
     public override void UpdateState(ActorEntity actor)
     {
+        SetAnimName(actor);
         if (!actor.IsPlayingAnimation(animName))
         {
             // When the clip ends, a pending magazine change takes priority over the next attack.
@@ -42,7 +51,8 @@ public class ActorAttack1State : ActorState
             }
             else
             {
-                actor.SetState(ActorEntity.STATE_ATTACK_1);
+                // Attacks again in the same stance.
+                actor.SetState(this);
             }
         }
     }

@@ -103,7 +103,7 @@ public class UIMenuOption : UIMenuBase
         // slider value of 0.46 becomes 0.5 and saves as 50.
         string inte_t = intelligent_slider.sliderValue.ToString("f1");
         float inte_r = float.Parse(inte_t) * 100;
-        option_intelli_num.GetComponent<UILabel>().text = "" + inte_r;
+        option_intelli_num.GetComponent<UILabel>().text = "" + (int)inte_r;
         GameData.SetEnemyIntelligentNum((int)inte_r);
 
 
