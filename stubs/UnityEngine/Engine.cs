@@ -136,7 +136,6 @@ namespace UnityEngine
             Time.time = 0f; Time.deltaTime = 0f; Time.timeScale = 1f; Time.frameCount = 0;
             Application.loadedLevelName = "";
             Platform = RuntimePlatform.LinuxPlayer;
-            PersistentDataPath = DefaultDataPath();
             QuitRequested = false;
             ExceptionCount = 0;
         }
