@@ -53,6 +53,11 @@ public class UIMenuFightHUD : UIMenuBase
         _instance = this;
     }
 
+    void OnDestroy()
+    {
+        Time.timeScale = 1;
+    }
+
     void Start()
     {
         AddBtnDelegateEvent(btn_fire, BtnEvent_Fire);
@@ -139,7 +144,7 @@ public class UIMenuFightHUD : UIMenuBase
 
     public void BtnEvent_Fire(GameObject _obj)
     {
-        if (ShootMgr.Instance.IsFightStart() && ShootMgr.m_curPlayer.IsCanShoot())
+        if (!GameData.GetGamePause() && ShootMgr.Instance.IsFightStart() && ShootMgr.m_curPlayer.IsCanShoot())
         {
             ShootMgr.m_curPlayer.SetState(FPSPlayer.STATE_SHOOT);
         }
@@ -169,9 +174,15 @@ public class UIMenuFightHUD : UIMenuBase
         }
     }
 
+    /// <summary>
+    /// Pausing also stops the clock, which freezes what the engine moves, such as the enemies'
+    /// navigation and FPSCameraCtrl's turning.
+    /// </summary>
     public void BtnEvent_Pause(GameObject _obj)
     {
-        GameData.SetGamePause(!GameData.GetGamePause());
+        bool is_pause = !GameData.GetGamePause();
+        GameData.SetGamePause(is_pause);
+        Time.timeScale = is_pause ? 0 : 1;
     }
 
     public void BtnEvent_BackMenu(GameObject _obj)
