@@ -11,7 +11,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
 
         public Rect pixelRect
         {
@@ -218,7 +217,6 @@ namespace UnityEngine
             current.startTime = Time.time;
             return true;
         }
-        public void CrossFade(string animation) { Play(animation); }
         public bool IsPlaying(string name) { return current != null && current.name == name && current.Playing; }
         public bool isPlaying { get { return current != null && current.Playing; } }
         public void Stop() { current = null; }
@@ -254,7 +252,6 @@ namespace UnityEngine
         public bool updateRotation { get; set; } = true;
         public Vector3 destination { get { return dest; } set { SetDestination(value); } }
         public bool hasPath { get { return path; } }
-        public float remainingDistance { get { return path ? Vector3.Distance(transform.position, dest) : 0f; } }
 
         public bool SetDestination(Vector3 target) { dest = target; path = true; stopped = false; return true; }
         public void Stop() { stopped = true; }
@@ -276,11 +273,9 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { if (clip != null) isPlaying = true; }
     }
 
     public sealed class AudioClip : Object

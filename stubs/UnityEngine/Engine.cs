@@ -27,10 +27,8 @@ namespace UnityEngine
 
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string PersistentDataPath { get; set; } = DefaultDataPath();
-        public static bool QuitRequested { get; internal set; }
         // Unity logs an exception thrown by a script message and goes on; set this to rethrow instead.
         public static bool RethrowExceptions { get; set; }
-        public static int ExceptionCount { get; private set; }
 
         static string DefaultDataPath()
         {
@@ -136,8 +134,6 @@ namespace UnityEngine
             Time.time = 0f; Time.deltaTime = 0f; Time.timeScale = 1f; Time.frameCount = 0;
             Application.loadedLevelName = "";
             Platform = RuntimePlatform.LinuxPlayer;
-            QuitRequested = false;
-            ExceptionCount = 0;
         }
 
         // ---- resources and instantiation ----
@@ -211,7 +207,6 @@ namespace UnityEngine
             catch (Exception e)
             {
                 if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                ExceptionCount++;
                 if (RethrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
                 Debug.LogException(e);
             }
@@ -406,7 +401,6 @@ namespace UnityEngine
             EngineHost.RequestLoad(name, op);
             return op;
         }
-        public static void Quit() { EngineHost.QuitRequested = true; }
     }
 
     public static class Resources
@@ -417,7 +411,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
     }

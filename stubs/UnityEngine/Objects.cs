@@ -206,7 +206,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
         public Quaternion localRotation { get { return lr; } set { lr = Quaternion.Norm(value); } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -230,8 +229,6 @@ namespace UnityEngine
         {
             return Vector3.Scale(Inv(lossyScale), Quaternion.Inverse(rotation) * (v - position));
         }
-        public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
-        public Vector3 InverseTransformDirection(Vector3 v) { return Quaternion.Inverse(rotation) * v; }
         internal static Vector3 Inv(Vector3 s)
         {
             return new Vector3(s.x == 0f ? 0f : 1f / s.x, s.y == 0f ? 0f : 1f / s.y, s.z == 0f ? 0f : 1f / s.z);
@@ -265,8 +262,6 @@ namespace UnityEngine
             par = null;
         }
 
-        public int childCount { get { return kids.Count; } }
-        public Transform GetChild(int index) { return kids[index]; }
 
         public Transform Find(string path)
         {
