@@ -274,7 +274,10 @@ public class ActorEntity : GameEntity
 
 	public void PlayEffect()
 	{
-		shootEffectObject.SetActive(true);
+		if (shootEffectObject != null)
+		{
+			shootEffectObject.SetActive(true);
+		}
 	}
 	
 	public int GetGunType()

@@ -386,8 +386,9 @@ public class GameData
 		string targetFile = GetRecPath();
 		if (File.Exists(targetFile + fileName)) 
 		{
+			Stream sw = null;
 			try{
-				Stream sw = File.Open (targetFile + fileName, FileMode.Open);
+				sw = File.Open (targetFile + fileName, FileMode.Open);
 				// Fields are read in exactly the order SaveGameData writes them, with weapon data
 				// last. Reordering, adding or removing a field on only one side breaks existing
 				// save files.
@@ -407,6 +408,10 @@ public class GameData
 				
 				return true;
 			}catch (Exception){
+				if (sw != null)
+				{
+					sw.Close();
+				}
 				File.Delete(targetFile + fileName);
 				return false;
 			}
@@ -422,6 +427,7 @@ public class GameData
 		}
 		
 		Stream sw = null;
+		try
 		{
 			BytesBuffer buff = new BytesBuffer();
 			buff.AddInt(s_hp_box_num);
@@ -440,6 +446,13 @@ public class GameData
 			sw.Write(bufWrite, 0, bufWrite.Length);
 			sw.Flush();
 			sw.Close();
+		}
+		finally
+		{
+			if (sw != null)
+			{
+				sw.Close();
+			}
 		}
 	}
 	

@@ -17,8 +17,8 @@ public class GrenadePhysicsScript : MonoBehaviour {
 	public float forceValue = 15;
 
 	// Use this for initialization
+	// OnEnable runs before Start and has already launched the grenade.
 	public void Start () {
-		InitInfo();
 	}
 	
 	/// <summary>

@@ -121,16 +121,17 @@ public class Projectile : MonoBehaviour
         now_pos += p_moveSpeed;
         float origin_y = this.transform.position.y;
         // The height change uses the fixed 0.2 and the distance d past the midpoint on the same
-        // axis: each frame adds a·(0.04 + 0.4·d), so its sign flips near the midpoint.
+        // axis, counted in the direction of travel: each frame adds a·(0.04 + 0.4·d), so its
+        // sign flips near the midpoint.
         float cur_time = 0.2f;
         Debug.Log("p_moveSpeed===="+p_moveSpeed);
         if (Mathf.Abs(p_moveSpeed.x) > Mathf.Abs(p_moveSpeed.z))
         {
-            origin_y += p_factor_a * (cur_time * cur_time + 2 * cur_time * (now_pos.x - p_midPos.x));
+            origin_y += p_factor_a * (cur_time * cur_time + 2 * cur_time * (now_pos.x - p_midPos.x) * Mathf.Sign(p_moveSpeed.x));
         }
         else
         {
-            origin_y += p_factor_a * (cur_time * cur_time + 2 * cur_time * (now_pos.z - p_midPos.z));
+            origin_y += p_factor_a * (cur_time * cur_time + 2 * cur_time * (now_pos.z - p_midPos.z) * Mathf.Sign(p_moveSpeed.z));
         }
         
         this.transform.position = new Vector3(now_pos.x, origin_y, now_pos.z);

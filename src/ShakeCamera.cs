@@ -40,7 +40,8 @@ public class ShakeCamera: MonoBehaviour {
 		}else if( Shaking )
 		{
 			Shaking = false;
-			
+			transform.position = OriginalPos;
+			transform.rotation = OriginalRot;
 		}
 	}
 	

@@ -131,8 +131,12 @@ public class Weapon
             return;
         }
 
-        // The magazine is overwritten, not topped up: cur 3, magazine 10 and left 25 give cur 10,
-        // left 15.
+        // Rounds still in the magazine go back to the reserve first, so cur 3, magazine 10 and
+        // left 25 give cur 10, left 18.
+        if (w_cur_bullet_num > 0)
+        {
+            w_left_bullet_num += w_cur_bullet_num;
+        }
         int needBullet = 0;
         if (w_left_bullet_num > w_magazine_num)
         {

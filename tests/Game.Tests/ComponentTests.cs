@@ -88,7 +88,7 @@ public class ComponentTests : GameTest
     public void GrenadeAndProjectileFlyThenEnd()
     {
         GrenadePhysicsScript grenade = null;
-        Projectile shell = null;
+        Projectile[] shells = new Projectile[2];
         EngineHost.Build(() =>
         {
             GameObject go = Obj(0, 50);
@@ -98,19 +98,23 @@ public class ComponentTests : GameTest
             grenade.life = 0.5f;
             go.AddComponent<GrenadeShotScript>().life = 1;
             go.AddComponent<LoadLevelAsync>();
-            shell = Obj(0, 2).AddComponent<Projectile>();
-            shell.p_factor_a = -1;
-            shell.SetDstObject(Obj(0, 0, 4));
-            shell.SetProjectileSpeed(6);
-            shell.Init();
+            // One shell flies along +z and one along -z; both rise first.
+            for (int i = 0; i < 2; i++)
+            {
+                shells[i] = Obj(0, 2).AddComponent<Projectile>();
+                shells[i].p_factor_a = -1;
+                shells[i].SetDstObject(Obj(0, 0, 4 - 8 * i));
+                shells[i].SetProjectileSpeed(6);
+                shells[i].Init();
+            }
         });
         Frames(1);
-        Assert.True(grenade.rigidbody.velocity.z >= grenade.forceValue);
-        Assert.True(shell.transform.position.z > 0 && shell.transform.position.y > 2);
+        Assert.Equal(grenade.forceValue, grenade.rigidbody.velocity.z);
+        Assert.All(shells, p => Assert.True(Mathf.Abs(p.transform.position.z) > 0 && p.transform.position.y > 2));
 
-        Frames(29);
+        Frames(28);
         Assert.True(grenade.gameObject.activeSelf);
-        Assert.True(shell == null);
+        Assert.All(shells, p => Assert.True(p == null));
         Frames(5);
         Assert.False(grenade.gameObject.activeSelf);
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -154,6 +155,25 @@ public class EnemyTests : GameTest
         {
             Assert.InRange(before[i] - Enemies[i].e_weapon.GetCurBullet(), 2, 4);
         }
+    }
+
+    [Fact]
+    public void EnemyModelWithoutAHandPointShootsWithoutAFlash()
+    {
+        MethodInfo build_enemy = typeof(GameScenes).GetMethod("BuildEnemy", BindingFlags.NonPublic | BindingFlags.Static);
+        for (int i = 1; i <= 3; i++)
+        {
+            string name = "Enemy" + i;
+            EngineHost.RegisterResource("Character/Enemy/" + name, () =>
+            {
+                GameObject go = (GameObject)build_enemy.Invoke(null, new object[] { name });
+                UnityEngine.Object.DestroyImmediate(go.transform.Find("Bip01").gameObject);
+                return go;
+            });
+        }
+        StartFightWithAMiss();
+        WaitUntil(() => Enemies.TrueForAll(IsAttacking), 8);
+        Assert.All(Enemies, e => Assert.Null(e.shootEffectObject));
     }
 
     [Fact]

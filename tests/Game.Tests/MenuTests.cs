@@ -233,6 +233,7 @@ public class MenuTests : GameTest
     [Fact]
     public void BuyingBulletsAddsThemToTheGun()
     {
+        GameData.GetCurWeapon(1).SetCurBullet(3);
         int before = GameData.GetCurWeapon(1).GetTotalLeftBulletNum();
         OpenOption();
         Run("click Gun1/btn_bullet");
