@@ -445,7 +445,6 @@ public class GameData
 			sw = File.Open(targetFile + fileName , FileMode.Create);
 			sw.Write(bufWrite, 0, bufWrite.Length);
 			sw.Flush();
-			sw.Close();
 		}
 		finally
 		{
