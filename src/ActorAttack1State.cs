@@ -29,11 +29,11 @@ public class ActorAttack1State : ActorState
     /// </summary>
     protected virtual void SetAnimName(ActorEntity actor)
     {
-        if (actor.GetGunType() == 0)
+        if (actor.GetGunType() == ActorEntity.ENEMY_GUN_PISTOL)
         {
             animName = AnimationString.Enemy_Attack_Gun1;
         }
-        else if (actor.GetGunType() == 99)
+        else if (actor.GetGunType() == Weapon.WEAPON_SUBMACHINE)
         {
             animName = AnimationString.Enemy_Attack_Gun2;
         }

@@ -128,7 +128,7 @@ public class ActorEntity : GameEntity
 	{
 		SetReadyFight(true);
 		SetState(_state);
-		SetMoveDestination(5.0f, _dstPos);
+		SetMoveDestination(walk_speed, _dstPos);
 	}
 
 	public void SetMoveDestination(float _speed, Vector3 _dstPos)
@@ -209,7 +209,7 @@ public class ActorEntity : GameEntity
 		e_gunType = _type;
 		if(_type == ENEMY_GUN_PISTOL){
 			e_weapon = new WeaponHeadGun();
-		}else if(_type == 99){
+		}else if(_type == Weapon.WEAPON_SUBMACHINE){
 			e_weapon = new WeaponSubMachine();
 		}
 		else

@@ -81,7 +81,7 @@ public class Player1
     GameObject GetPlayerGunObject(int _weaponType)
     {
         string path_name = "Character/Player/Gun/player_sniper";
-        if (_weaponType == 1)
+        if (_weaponType == Weapon.WEAPON_SPY)
         {
             path_name = "Character/Player/Gun/player_sniper";
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shoot state: fires once on entry, then waits for the player animation to end. For weapon type 2
+/// Shoot state: fires once on entry, then waits for the player animation to end. For the grenade
 /// it also spawns the thrown bomb once during the animation.
 /// </summary>
 public class PlayerShootState : PlayerState
@@ -36,12 +36,12 @@ public class PlayerShootState : PlayerState
                 player_anim = AnimationString.playerShootSniper;
                 gun_anim = AnimationString.sniperShoot;
             }
-            else if (_player.GetWeaponType() == 2)
+            else if (_player.GetWeaponType() == Weapon.WEAPON_GRENADE)
             {
                 player_anim = AnimationString.playerShootGrenade;
                 gun_anim = AnimationString.grenadeShoot;
             }
-            else if (_player.GetWeaponType() == 0)
+            else if (_player.GetWeaponType() == Weapon.WEAPON_HEAD_GUN)
             {
                 player_anim = AnimationString.playerShootPistol;
                 gun_anim = AnimationString.pistolShoot;
@@ -53,16 +53,16 @@ public class PlayerShootState : PlayerState
         {
             _player.PlayShootSound();
             _player.PlayAnim(player_anim, gun_anim,WrapMode.Once);
-            // Type 2 plays the grenade animations and gets no muzzle flash.
-            if(_player.GetWeaponType() != 2)
+            // The grenade plays its own animations and gets no muzzle flash.
+            if(_player.GetWeaponType() != Weapon.WEAPON_GRENADE)
             {
                 _player.SetShootEffectShow(true);
             }
             _player.curWeapon.Shoot();
             UIMenuFightHUD.Instance.SetWeaponBulletInfo();
-            if (ShootMgr.Instance.GetState() != 4)
+            if (ShootMgr.Instance.GetState() != ShootMgr.STATE_FIGHTING)
             {
-                ShootMgr.Instance.SetState(4);
+                ShootMgr.Instance.SetState(ShootMgr.STATE_FIGHTING);
             }
         }
         // Kept so UpdateState can check whether this animation is still playing.
@@ -74,8 +74,8 @@ public class PlayerShootState : PlayerState
         bool is_playing = _player.player_obj.animation.IsPlaying(player_cur_anim_name);
         if (!is_playing)
         {
-            // After a type 2 throw the state moves to gun swap rather than idle.
-            if (_player.GetWeaponType() == 2)
+            // After a grenade throw the state moves to gun swap rather than idle.
+            if (_player.GetWeaponType() == Weapon.WEAPON_GRENADE)
             {
                 _player.SetState(FPSPlayer.STATE_SWAP_GUN);
             }
@@ -88,7 +88,7 @@ public class PlayerShootState : PlayerState
         else
         {
 
-            if (_player.GetWeaponType() == 2)
+            if (_player.GetWeaponType() == Weapon.WEAPON_GRENADE)
             {
                 // The bomb leaves 0.8 s after the state starts. throw_done limits it to one spawn
                 // per entry.

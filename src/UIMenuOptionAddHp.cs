@@ -115,7 +115,7 @@ public class UIMenuOptionAddHp : UIMenuBase {
 		if (need_coin > GameData.GetCoinNum ()) 
 		{
 
-			UIMenuPopMsgBox.Instance.PopMsg(2 ,"coin is not enough !Wanna Get Free Coin Now?");
+			UIMenuPopMsgBox.Instance.PopMsg(UIMenuPopMsgBox.MSGBOX_QUERY ,"coin is not enough !Wanna Get Free Coin Now?");
 			AddBtnDelegateEvent(UIMenuPopMsgBox.Instance.btn_yes , BtnEvent_GetFreeCoin);     
 			return;
         }

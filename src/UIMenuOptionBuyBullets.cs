@@ -59,7 +59,7 @@ public class UIMenuOptionBuyBullets : UIMenuBase {
 
 		int need_money = GetBulletsMoney ();
 		if (need_money > GameData.GetCoinNum ()) {
-			UIMenuPopMsgBox.Instance.PopMsg(2 ,"coin is not enough !Wanna Get Free Coin Now?");	
+			UIMenuPopMsgBox.Instance.PopMsg(UIMenuPopMsgBox.MSGBOX_QUERY ,"coin is not enough !Wanna Get Free Coin Now?");	
 			AddBtnDelegateEvent(UIMenuPopMsgBox.Instance.btn_yes , BtnEvent_GetFreeCoin);
 			return;
 		}
@@ -73,7 +73,7 @@ public class UIMenuOptionBuyBullets : UIMenuBase {
 		_weapon.AddTotalBullet (cur_bullet_num);
 		SetGunBulletNum (_weapon);
 		UIMenuOption.Instance.UpdateCoinNum ();
-		UIMenuPopMsgBox.Instance.PopMsg(1,"buy successfull!");	
+		UIMenuPopMsgBox.Instance.PopMsg(UIMenuPopMsgBox.MSGBOX_TIME,"buy successfull!");	
 		this.gameObject.SetActive (false);
 	}
 

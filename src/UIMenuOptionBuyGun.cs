@@ -131,7 +131,7 @@ public class UIMenuOptionBuyGun : UIMenuBase {
 	{
 		int coin_count = GameData.GetCoinNum ();
 		if (coin_count < gun_data.w_price) {
-			UIMenuPopMsgBox.Instance.PopMsg(2 ,"coin is not enough !Wanna Get Free Coin Now?");
+			UIMenuPopMsgBox.Instance.PopMsg(UIMenuPopMsgBox.MSGBOX_QUERY ,"coin is not enough !Wanna Get Free Coin Now?");
 			AddBtnDelegateEvent(UIMenuPopMsgBox.Instance.btn_yes , BtnEvent_GetFreeCoin);
 
 			return;
@@ -144,6 +144,6 @@ public class UIMenuOptionBuyGun : UIMenuBase {
 		UIMenuOption.Instance.UpdateCoinNum ();
 		gun_data.w_lock = false;
 		InitGunInfo (gun_data);
-		UIMenuPopMsgBox.Instance.PopMsg (1 ,"buy successfull!");
+		UIMenuPopMsgBox.Instance.PopMsg (UIMenuPopMsgBox.MSGBOX_TIME ,"buy successfull!");
 	}
 }
