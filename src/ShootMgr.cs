@@ -189,8 +189,8 @@ public class ShootMgr : MonoBehaviour
 
         for (int i = 0; i < list_all_enemy.Count; i++)
         {
-            ActorEntity btmp = list_all_enemy[i];
-            btmp.Update();
+            ActorEntity enemy = list_all_enemy[i];
+            enemy.Update();
         }
 
         m_curPlayer.UpdateState();
@@ -204,8 +204,8 @@ public class ShootMgr : MonoBehaviour
         // chance to show the box.
         if (m_curPlayer.m_curHp <= 0.3f * m_curPlayer.m_totalHp && hp_index < 3)
         {
-            int temp1 = Random.Range(0, 99);
-            if (temp1 < 30)
+            int randNum = Random.Range(0, 99);
+            if (randNum < 30)
             {
                 Instance.player_hpBox.SetActive(true);
             }
@@ -250,20 +250,20 @@ public class ShootMgr : MonoBehaviour
         int deadEnemyNum = 0;
         for (int i = 0; i < list_all_enemy.Count; i++)
         {
-            ActorEntity btmp = list_all_enemy[i];
-            if (!btmp.IsLive())
+            ActorEntity enemy = list_all_enemy[i];
+            if (!enemy.IsLive())
             {
                 continue;
             }
 
-            float distance = Vector3.Distance(btmp.GetPosition(), _bombPos);
+            float distance = Vector3.Distance(enemy.GetPosition(), _bombPos);
             
             if (distance <= _bombRange)
             {
                 deadEnemyNum += 1;
-                lastEnemy = btmp;
+                lastEnemy = enemy;
                 // Far above ENEMY_INIT_HP (100), so every live enemy within range dies.
-                btmp.OnHurt(10000000000f);
+                enemy.OnHurt(10000000000f);
             }
         }
 
@@ -289,16 +289,16 @@ public class ShootMgr : MonoBehaviour
     {
         // Returns the clamped offset from _initPos, not a position. With init (0,0,0), dst
         // (30,0,40) and max 10 the distance is 50, giving (6,0,8).
-        Vector3 temp1 = _dstPos - _initPos;
-        float dist = temp1.magnitude;
+        Vector3 offset = _dstPos - _initPos;
+        float dist = offset.magnitude;
 
         if (dist > _maxDist)
         {
-            Vector3 temp2 = _initPos + temp1.normalized * _maxDist;
-            temp1 = temp2 - _initPos;
+            Vector3 clampedPos = _initPos + offset.normalized * _maxDist;
+            offset = clampedPos - _initPos;
         }
 
-        return temp1;
+        return offset;
     }
 
     private void SetForceValue(float _distance, GrenadePhysicsScript gps)
@@ -496,15 +496,15 @@ public class ShootMgr : MonoBehaviour
         for (int i = 0; i < list_all_enemy.Count; i++)
         {
             Vector3 idlePos = GetRandomIdlePos();
-            ActorEntity btmp = list_all_enemy[i];
-            btmp.GetObject().SetActive(true);
-            btmp.SetNavObjectEnable(true);
-            btmp.GetObject().name = "Enemy" + i;
+            ActorEntity enemy = list_all_enemy[i];
+            enemy.GetObject().SetActive(true);
+            enemy.SetNavObjectEnable(true);
+            enemy.GetObject().name = "Enemy" + i;
 
-            btmp.SetInitPosition(idlePos);
-            btmp.SetInitHp(ENEMY_INIT_HP);
-            btmp.SetState(ActorEntity.STATE_IDLE);
-            btmp.SetAttackDamage(ENEMY_DAMAGE);
+            enemy.SetInitPosition(idlePos);
+            enemy.SetInitHp(ENEMY_INIT_HP);
+            enemy.SetState(ActorEntity.STATE_IDLE);
+            enemy.SetAttackDamage(ENEMY_DAMAGE);
         }
     }
 
@@ -612,13 +612,13 @@ public class ShootMgr : MonoBehaviour
     {
         for (int i = 0; i < list_all_enemy.Count; i++)
         {
-            ActorEntity btmp = list_all_enemy[i];
-            if (!btmp.IsLive())
+            ActorEntity enemy = list_all_enemy[i];
+            if (!enemy.IsLive())
             {
                 continue;
             }
 
-            btmp.SetState(ActorEntity.STATE_WARNING);
+            enemy.SetState(ActorEntity.STATE_WARNING);
         }
     }
 
@@ -752,8 +752,8 @@ public class ShootMgr : MonoBehaviour
                 continue;
             }
 
-            float distanceBtn = GameApp.Distance(list_all_enemy[i].GetDstPos(), _targetPos);
-            if (distanceBtn <= _offset)
+            float distance = GameApp.Distance(list_all_enemy[i].GetDstPos(), _targetPos);
+            if (distance <= _offset)
             {
                 return false;
             }
@@ -866,13 +866,13 @@ public class ShootMgr : MonoBehaviour
                 damage *= randDamage;
                 // The returned value is the player's remaining HP; at zero or below the game moves
                 // to END.
-                float enemyHp = m_curPlayer.OnHurt(damage);
+                float playerHp = m_curPlayer.OnHurt(damage);
                 last_damage_time = Time.time;
                 if (damage > 0)
                 {
                     UpdateScreenBlood(damage);
                 }
-                if (enemyHp <= 0)
+                if (playerHp <= 0)
                 {
                     SetState(STATE_END);
                 }
