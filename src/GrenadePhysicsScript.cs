@@ -46,7 +46,6 @@ public class GrenadePhysicsScript : MonoBehaviour {
 			if(Physics.Raycast(ray, out hitInfo, 5)
 				&& (Time.time - createdTime > life * 2f))
 			{
-				ray = new Ray(transform.position, Vector3.down);
 				// Uses the same age limit as the removal below, so the explosion fires in the
 				// frame the grenade is disabled. For example, life 1.5 means 3 seconds.
 				ShootMgr.Instance.BombEffect();

@@ -59,7 +59,7 @@ public class Projectile : MonoBehaviour
 
         p_distance_target = Vector3.Distance(p_dstObj.transform.position, this.transform.position);
         p_moveDir = Vector3.Normalize(p_dstObj.transform.position - this.transform.position);
-        p_midPos = this.transform.position + p_moveDir * (Vector3.Distance(p_dstObj.transform.position, this.transform.position) / 2);
+        p_midPos = this.transform.position + p_moveDir * (p_distance_target / 2);
 
         // The step uses this frame's deltaTime and is reused every frame, so travel speed follows
         // frame rate.
@@ -154,7 +154,7 @@ public class Projectile : MonoBehaviour
             return false;
         }
 
-        bool isIntersect = this.transform.GetComponent<BoxCollider>().bounds.Intersects(p_dstObj.transform.GetComponent<BoxCollider>().bounds);
+        bool isIntersect = col_boom.bounds.Intersects(col_dst.bounds);
         if (isIntersect)
         {
             return true;

@@ -110,7 +110,7 @@ public class ShootMgr : MonoBehaviour
         ground_layer = LayerMask.NameToLayer("Ground");
 		
 
-        Camera.main.camera.fieldOfView = FOV_LARGE;
+        Camera.main.fieldOfView = FOV_LARGE;
         curCamerFov = FOV_LARGE;
 
         player_bomb_explosion_effect.SetActive(false);
@@ -518,12 +518,12 @@ public class ShootMgr : MonoBehaviour
         // Toggles between 60 and 35; any other value of curCamerFov is left unchanged.
         if (curCamerFov == FOV_LARGE)
         {
-            Camera.main.camera.fieldOfView = FOV_SMALL;
+            Camera.main.fieldOfView = FOV_SMALL;
             curCamerFov = FOV_SMALL;
         }
         else if (curCamerFov == FOV_SMALL)
         {
-            Camera.main.camera.fieldOfView = FOV_LARGE;
+            Camera.main.fieldOfView = FOV_LARGE;
             curCamerFov = FOV_LARGE;
         }
     }
