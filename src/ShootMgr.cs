@@ -84,14 +84,14 @@ public class ShootMgr : MonoBehaviour
     public static ActorEntity a_actorEntity;
     private int enemy_layer;
     private int ground_layer;
-	private int anim_index = 1;
+	private int swap_stage = 1;
     private List<ActorEntity> list_all_enemy = new List<ActorEntity>();
 
     private void Start()
     {
         // Set before any other setup so that calls made during Start can already reach Instance.
         _instance = this;
-        anim_index = 1;
+        swap_stage = 1;
         hp_index = 0;
         // Captured before any weapon change moves the arm, so InitPlayerObjectPos can restore it
         // for weapons without a fixed pose.
@@ -124,11 +124,11 @@ public class ShootMgr : MonoBehaviour
 		AudioManager.GetInstance().SetSoundMute(!GameData.GetSoundOn());
 		AudioManager.GetInstance().PlayMusic("Audio/BGM_i0_i1_i4");
 		// The player first holds the grenade. About 0.2 seconds later Update swaps to GameData's
-		// current weapon and sets anim_index to 3, so the swap happens once.
-		if(anim_index == 1)
+		// current weapon and sets swap_stage to 3, so the swap happens once.
+		if(swap_stage == 1)
 		{
 			ChangeWeapon(Weapon.WEAPON_GRENADE);
-			anim_index = 2;
+			swap_stage = 2;
 		}
     }
 
@@ -144,10 +144,10 @@ public class ShootMgr : MonoBehaviour
         {
             return;
         }
-		if(anim_index == 2 && Time.time - last_hurt_time > 0.2f)
+		if(swap_stage == 2 && Time.time - last_hurt_time > 0.2f)
 		{
 			ChangeWeapon(GameData.GetCurWeaponType());
-			anim_index = 3;
+			swap_stage = 3;
 		}
         switch (curState)
         {
